@@ -12,7 +12,6 @@ using System.Security.Cryptography;
 using System.Data;
 using Newtonsoft.Json.Linq;
 using OAuth;
-using Facebook;
 using System.ComponentModel;
 using System.Diagnostics;
 
