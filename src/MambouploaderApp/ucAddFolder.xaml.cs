@@ -53,6 +53,11 @@ namespace SmugmugUploader {
                 progressBarP = new ProgressBar();
                 progressBarP = this.progressBarForUpload;
                 sourceRecvd = source;
+                if (isPaused) {
+                    this.img_PausePlay.Source = new BitmapImage(new Uri("pack://application:,,,/Mambouploader;component/Images/play.png"));
+                    progressBarP.IsIndeterminate = false;
+                    this.img_PausePlay.ToolTip = "Click to Resume upload.";
+                }
 
                 selectedFolderName_ = FolderName;
                 fullFolderPathToShow = fullPath;
@@ -195,7 +200,7 @@ namespace SmugmugUploader {
 
                 }
 
-                if (sourceRecvd.ToUpper() != "UPLOAD")
+                if (sourceRecvd.ToUpper() != "UPLOAD" || checkFolderIsPused(selectedFolderName_, fullFolderPathToShow))
                     return;
 
                 this.Dispatcher.Invoke((Action)(() => {
