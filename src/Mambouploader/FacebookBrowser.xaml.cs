@@ -5,12 +5,9 @@ namespace SmugmugUploader.FacebookLogin
 {
     public partial class FacebookBrowser : Window
     {
-        private MainWindow mainFrm;
-
         public FacebookBrowser(MainWindow MainLoc)
         {
             InitializeComponent();
-            mainFrm = MainLoc;
         }
 
         public void AuthenticateFacebook()

@@ -5,12 +5,9 @@ namespace SmugmugUploader.GoogleLogin
 {
     public partial class GoogleBrowser : Window
     {
-        private MainWindow mainFrm;
-
         public GoogleBrowser(MainWindow MainLoc)
         {
             InitializeComponent();
-            mainFrm = MainLoc;
         }
 
         public void GoogleAuthentication()

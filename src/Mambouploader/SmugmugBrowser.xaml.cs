@@ -10,14 +10,12 @@ namespace SmugmugUploader
     public partial class SmugmugBrowser : Window
     {
         private MainWindow mainFrm;
-        string sourceRecvd = "";
         BackgroundWorker bgw_AutheticateSmugMug;
 
         public SmugmugBrowser(MainWindow MainLoc, string source)
         {
             InitializeComponent();
             mainFrm = MainLoc;
-            sourceRecvd = source;
 
             bgw_AutheticateSmugMug = new BackgroundWorker();
             bgw_AutheticateSmugMug.DoWork += new DoWorkEventHandler(bgw_AutheticateSmugMug_DoWork);
