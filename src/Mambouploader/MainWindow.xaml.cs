@@ -2727,6 +2727,7 @@ namespace SmugmugUploader
                                 }
                                 else
                                 {
+                                    GlobalConstFile.AffiliateCode = jsonResponse_login["data"]["user_hash"].ToString();
                                     GetCallFromGoogleFacebookBrowser(email, pwd);
                                 }
                             }
@@ -2951,6 +2952,10 @@ namespace SmugmugUploader
 
             //get added folders
             GetAddedFolders_exist("upload");
+
+            //every folder paused: nothing to upload, end as an upload with nothing left does
+            if (pbmSqliteHelper.scalarQuery("select id from folderAndAccountInfo where folderOrAccount='folder' and isPaused=0 and appUserEmail='" + escapeSql(GlobalConstFile.SmugmugUploader_UserEmail) + "'") == null)
+                setUploadButton();
         }
         #endregion
         #region WorkCompleted

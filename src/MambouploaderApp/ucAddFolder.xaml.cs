@@ -822,7 +822,7 @@ namespace SmugmugUploader {
 
                                             String categoryId = "";
                                             if (listOfSubCategories.Count > 0) {
-                                                var subcategoryid_for_album = listOfSubCategories.Where(list => list.Key == dir.Parent.ToString()).Select(list => list.Value);
+                                                var subcategoryid_for_album = listOfCategories.Where(list => list.Key == dir.Parent.ToString()).Select(list => list.Value);
                                                 foreach (var catId in subcategoryid_for_album) {
                                                     categoryId = catId.ToString();
 
@@ -928,7 +928,7 @@ namespace SmugmugUploader {
                         listOfAlbums = SmugFunc.GetAlbums();
 
                         var result = listOfAlbums.Where(list => list.album_name == DestinationFolderToUpload).Select(list => list.album_Id);
-                        if (result.Count() != 0) {
+                        if (result.Count() != 0 && DestinationFolderToUpload.ToUpper() != selectedFolderName_.ToUpper()) {
                             // upload this folder by its self without sorting into albums
                             while (liFilesPhotoTemp.Count > 0) {
                                 try {
@@ -1151,7 +1151,12 @@ namespace SmugmugUploader {
                                     fullFolderPathToShow.Replace("'", "''") + "' and appUserEmail='" + GlobalConstFile.SmugmugUploader_UserEmail + "' and userId='" + GlobalConstFile.Smugmug_User_ID + "' and DestinationToUpload='"
                                     + DestinationFolderToUpload.Replace("'", "''") + "'";
 
+                                string myQueryCount2 = "select count(filePath) from uploadStatus where uploaded='1' and photoOrVideo='video' and photoId <>'' and photosetId<>'' and folderFullPath='" +
+                                    fullFolderPathToShow.Replace("'", "''") + "' and appUserEmail='" + GlobalConstFile.SmugmugUploader_UserEmail + "' and userId='" + GlobalConstFile.Smugmug_User_ID + "' and DestinationToUpload='"
+                                    + DestinationFolderToUpload.Replace("'", "''") + "'";
+
                                 anyresult = pbmSqliteHelper.scalarQuery(myQueryCount);
+                                anyresult2 = pbmSqliteHelper.scalarQuery(myQueryCount2);
                             }
                         } else {
                             string myQueryCount = "select count(filePath) from uploadStatus where uploaded='1' and photoOrVideo='photo' and photoId <>'' and photosetId<>'' and folderFullPath='" +
