@@ -387,7 +387,7 @@ namespace SmugmugUploader
 
 
                 // get user album
-                Uri URL_getAlbums = new Uri("https://secure.smugmug.com/services/api/json/1.3.0/?method=smugmug.albums.get");
+                Uri URL_getAlbums = new Uri(System.Configuration.ConfigurationManager.AppSettings["smugmugApiAddress"] + "?method=smugmug.albums.get");
                 string timestamp_getAlbums = OAuth.GenerateTimeStamp();
                 string nonce_getAlbums = OAuth.GenerateNonce();
                 OAuth.includeVersion = true;
@@ -595,7 +595,7 @@ namespace SmugmugUploader
             {
                 try
                 {
-                    HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://www.photobackup.example/setupfiles/Mambouploader/update/windows/SmugmugUploader_new_version.txt");
+                    HttpWebRequest request = (HttpWebRequest)WebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["updateFolderAddress"] + "SmugmugUploader_new_version.txt");
                     HttpWebResponse response = (HttpWebResponse)request.GetResponse();
                     StreamReader sr = new StreamReader(response.GetResponseStream());
                     String newVersion = sr.ReadToEnd();
@@ -620,7 +620,7 @@ namespace SmugmugUploader
                             try
                             {
                                 WebClient wc = new WebClient();
-                                wc.DownloadFile("http://www.photobackup.example/setupfiles/Mambouploader/update/windows/downloadDll.exe", System.IO.Path.GetTempPath() + "downloadDll.exe");
+                                wc.DownloadFile(System.Configuration.ConfigurationManager.AppSettings["updateFolderAddress"] + "downloadDll.exe", System.IO.Path.GetTempPath() + "downloadDll.exe");
 
 
                                 if (GetOSName() == "Windows Vista")
@@ -689,7 +689,7 @@ namespace SmugmugUploader
             {
                 try
                 {
-                    HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://www.photobackup.example/setupfiles/Mambouploader/update/windows/SmugmugUploader_new_version.txt");
+                    HttpWebRequest request = (HttpWebRequest)WebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["updateFolderAddress"] + "SmugmugUploader_new_version.txt");
                     HttpWebResponse response = (HttpWebResponse)request.GetResponse();
                     StreamReader sr = new StreamReader(response.GetResponseStream());
                     String newVersion = sr.ReadToEnd();
@@ -714,7 +714,7 @@ namespace SmugmugUploader
                             try
                             {
                                 WebClient wc = new WebClient();
-                                wc.DownloadFile("http://www.photobackup.example/setupfiles/Mambouploader/update/windows/downloadDll.exe", System.IO.Path.GetTempPath() + "downloadDll.exe");
+                                wc.DownloadFile(System.Configuration.ConfigurationManager.AppSettings["updateFolderAddress"] + "downloadDll.exe", System.IO.Path.GetTempPath() + "downloadDll.exe");
 
                                 if (GetOSName() == "Windows Vista")
                                 {
@@ -1740,7 +1740,7 @@ namespace SmugmugUploader
                             string nURL_flcrToken, nNormalizedUrl_flcrToken;
 
                             // get access token
-                            Uri atWhiteURL = new Uri("https://api.smugmug.com/services/oauth/getAccessToken.mg");
+                            Uri atWhiteURL = new Uri(System.Configuration.ConfigurationManager.AppSettings["smugmugOAuthAddress"] + "getAccessToken.mg");
                             string consumerKey = GlobalConstFile.Smugmug_CONSUMER_KEY;
                             string consumerSecret = GlobalConstFile.Smugmug_CONSUMER_SECRET;
 
@@ -1767,7 +1767,7 @@ namespace SmugmugUploader
                             }
 
                             //call Smugmug to get users userid and name
-                            atWhiteURL = new Uri("https://secure.smugmug.com/services/api/rest/1.3.0/?method=smugmug.auth.checkAccessToken");
+                            atWhiteURL = new Uri(System.Configuration.ConfigurationManager.AppSettings["smugmugRestApiAddress"] + "?method=smugmug.auth.checkAccessToken");
                             consumerKey = GlobalConstFile.Smugmug_CONSUMER_KEY;
                             consumerSecret = GlobalConstFile.Smugmug_CONSUMER_SECRET;
 
@@ -1854,7 +1854,7 @@ namespace SmugmugUploader
                 try
                 {
                     // get request token
-                    Uri URL_flcrToken = new Uri("https://api.smugmug.com/services/oauth/getRequestToken.mg");
+                    Uri URL_flcrToken = new Uri(System.Configuration.ConfigurationManager.AppSettings["smugmugOAuthAddress"] + "getRequestToken.mg");
                     string timestamp_flcrToken = OAuth.GenerateTimeStamp();
                     string nonce_flcrToken = OAuth.GenerateNonce();
                     OAuth.includeVersion = true;
@@ -1878,7 +1878,7 @@ namespace SmugmugUploader
                         GlobalConstFile.RespSecret_Smg = result_flcrToken.Split('&')[1].Replace("oauth_token_secret=", "");
 
                         //launch browser login
-                        URL_flcrToken = new Uri("https://api.smugmug.com/services/oauth/authorize.mg?Access=Full&Permissions=Modify");
+                        URL_flcrToken = new Uri(System.Configuration.ConfigurationManager.AppSettings["smugmugOAuthAddress"] + "authorize.mg?Access=Full&Permissions=Modify");
                         timestamp_flcrToken = OAuth.GenerateTimeStamp();
                         nonce_flcrToken = OAuth.GenerateNonce();
                         OAuth.includeVersion = true;

@@ -1,7 +1,8 @@
-// Replaces the maker's backend and the log service of Mambo on this machine (they can't be had here).
-// Users, their password and user hash, the fields each user stores, the free plan and quota, the click
-// counts and the nurture tags are kept in memory while it runs; log lines are printed.
+// Replaces the maker's backend, the log service and the maker's update folder of Mambo on this machine (they
+// can't be had here). Users, their password and user hash, the fields each user stores, the free plan and quota,
+// the click counts and the nurture tags are kept in ServerState, saved after each change; log lines are printed.
 // Start it with: dotnet run --project stubs/MamboServer   (it listens on http://localhost:5080)
+// --latestVersion X.Y.Z sets the version that the update folder offers (by default 1.0.1, the program's own).
 using System.Text.Json.Nodes;
 
 var builder = WebApplication.CreateBuilder(args);
@@ -9,19 +10,22 @@ builder.WebHost.UseUrls(builder.Configuration["urls"] ?? "http://localhost:5080"
 builder.Logging.SetMinimumLevel(LogLevel.Warning);
 var app = builder.Build();
 
-var users = new Dictionary<string, BackendUser>(StringComparer.OrdinalIgnoreCase);
+ServerState.Load(builder.Configuration["dataFile"] ?? "mambo-server.json");
+var state = ServerState.Current;
+var users = state.Users;
+app.Use(async (context, next) => { await next(); ServerState.Save(); });
 const int FreeQuota = 500;
 
 JsonObject Error(string message) => new JsonObject { ["status"] = "error", ["message"] = message };
 
 async Task<JsonObject> ReadBody(HttpRequest request) => (JsonObject)JsonNode.Parse(await new StreamReader(request.Body).ReadToEndAsync());
 
-BackendUser Find(string email) { lock (users) { return email != null && users.TryGetValue(email, out var user) ? user : null; } }
+BackendUser Find(string email) { lock (state) { return email != null && users.TryGetValue(email, out var user) ? user : null; } }
 
 JsonObject Fields(BackendUser user, string unset, params string[] names)
 {
     var data = new JsonObject();
-    lock (users)
+    lock (state)
     {
         foreach (var name in names)
             data[name] = user.Fields.GetValueOrDefault(name, unset);
@@ -39,11 +43,11 @@ app.MapPost("/api/user/register", async (HttpRequest request) =>
 {
     var body = await ReadBody(request);
     string email = (string)body["login_email"];
-    lock (users)
+    lock (state)
     {
         if (users.ContainsKey(email))
             return new JsonObject { ["error"] = "User Already Exists. Please login!" };
-        var user = users[email] = new BackendUser(email, (string)body["password"]);
+        var user = users[email] = new BackendUser { Email = email, Password = (string)body["password"] };
         user.Apps.Add((string)body["platform"]);
         return new JsonObject { ["status"] = "success", ["user-hash"] = user.UserHash };
     }
@@ -62,10 +66,10 @@ app.MapPost("/api/user/verify", async (HttpRequest request) =>
 {
     var body = await ReadBody(request);
     string email = (string)body["login_email"];
-    lock (users)
+    lock (state)
     {
         if (!users.TryGetValue(email, out var user))
-            user = users[email] = new BackendUser(email, (string)body["password"]);
+            user = users[email] = new BackendUser { Email = email, Password = (string)body["password"] };
         user.Apps.Add((string)body["app"]);
     }
     return new JsonObject { ["status"] = "success" };
@@ -78,7 +82,7 @@ Delegate update = async (HttpRequest request) =>
     var user = Find((string)body["login_email"]);
     if (user == null)
         return Error("Unknown user");
-    lock (users)
+    lock (state)
     {
         foreach (var field in (JsonObject)body["data"])
             user.Fields[field.Key] = (string)field.Value;
@@ -112,10 +116,12 @@ app.MapPost("/api/nurture", async (HttpRequest request) =>
     var user = Find((string)body["login_email"]);
     if (user == null)
         return Error("Unknown user");
-    lock (users) { user.Tags.Add((string)body["tag"]); }
+    lock (state) { user.Tags.Add((string)body["tag"]); }
     Console.WriteLine($"nurture: {user.Email} tagged {body["tag"]}");
     return new JsonObject { ["status"] = "success" };
 });
+
+app.MapGet("/setupfiles/Mambouploader/update/windows/SmugmugUploader_new_version.txt", () => builder.Configuration["latestVersion"] ?? "1.0.1");
 
 app.MapPost("/log/{token}", async (string token, HttpRequest request) =>
 {
@@ -128,10 +134,9 @@ SmugMugSignIn.Map(app);
 
 app.Run();
 
-class BackendUser(string email, string password)
+class BackendUser
 {
-    public string Email = email;
-    public string Password = password;
+    public string Email, Password;
     public string UserHash = Guid.NewGuid().ToString("N")[..12];
     public HashSet<string> Apps = new();
     public List<string> Tags = new();

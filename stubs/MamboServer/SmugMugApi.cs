@@ -1,32 +1,35 @@
-// Replaces SmugMug's API 1.3.0 (JSON) for Mambo on this machine: the calls that SmugFunc and SmugmugUploadHelper make.
+// Replaces SmugMug's API 1.3.0 for Mambo on this machine: the JSON calls that SmugFunc, SmugmugUploadHelper and
+// MainWindow make, and smugmug.auth.checkAccessToken on the REST (XML) address, which MainWindow's getRequired reads.
 // Each access token belongs to one SmugMug account, with its categories, sub-categories (under a category or
-// under another sub-category), albums and uploaded images, kept in memory while the server runs.
+// under another sub-category), albums and uploaded images, kept in ServerState.
 using System.Text.Json.Nodes;
+using System.Text.Json.Serialization;
+using System.Xml.Linq;
 
-class SmugAccount(string id, string name)
+class SmugAccount
 {
-    public string Id = id, Name = name;
+    public string Id, Name;
     public List<SmugNode> Categories = new(), SubCategories = new(), Albums = new();
     public List<JsonObject> Images = new();
 }
 
 // a category, sub-category or album: Parent is the category or sub-category that holds it
-class SmugNode(int id, string name, SmugNode parent)
+class SmugNode
 {
-    public int Id = id;
-    public string Name = name;
-    public SmugNode Parent = parent;
+    public int Id;
+    public string Name;
+    public SmugNode Parent;
 
+    [JsonIgnore]
     public SmugNode Root => Parent == null ? this : Parent.Root;
     public JsonObject Ref() => new JsonObject { ["id"] = Id, ["Name"] = Name };
 }
 
 static class SmugMugApi
 {
-    public static readonly Dictionary<string, SmugAccount> AccessTokens = new();
-    static int lastId = 1000;
+    static ServerState State => ServerState.Current;
 
-    public static int NextId() => Interlocked.Increment(ref lastId);
+    public static int NextId() => Interlocked.Increment(ref State.LastId);
 
     static JsonObject Fail(int code, string message) => new JsonObject { ["stat"] = "fail", ["code"] = code, ["message"] = message };
 
@@ -34,7 +37,7 @@ static class SmugMugApi
 
     static SmugAccount Account(HttpRequest request)
     {
-        lock (AccessTokens) { return AccessTokens.GetValueOrDefault(request.Query["oauth_token"].ToString()); }
+        lock (State) { return State.AccessTokens.GetValueOrDefault(request.Query["oauth_token"].ToString()); }
     }
 
     static SmugNode Find(List<SmugNode> nodes, string id) => nodes.FirstOrDefault(n => n.Id.ToString() == id);
@@ -50,7 +53,7 @@ static class SmugMugApi
             var account = Account(request);
             if (account == null)
                 return Fail(98, "invalid/expired token");
-            lock (account)
+            lock (State)
             {
                 switch (method)
                 {
@@ -59,7 +62,7 @@ static class SmugMugApi
                     case "smugmug.categories.get":
                         return Ok(method, "Categories", List(account.Categories, c => c.Ref()));
                     case "smugmug.categories.create":
-                        var category = new SmugNode(NextId(), q["Name"], null);
+                        var category = new SmugNode { Id = NextId(), Name = q["Name"] };
                         account.Categories.Add(category);
                         return Ok(method, "Category", new JsonObject { ["id"] = category.Id });
                     case "smugmug.subcategories.get":
@@ -73,7 +76,7 @@ static class SmugMugApi
                         var parent = Find(account.Categories, q["CategoryID"]) ?? Find(account.SubCategories, q["CategoryID"]);
                         if (parent == null)
                             return Fail(5, "invalid category");
-                        var subCategory = new SmugNode(NextId(), q["Name"], parent);
+                        var subCategory = new SmugNode { Id = NextId(), Name = q["Name"], Parent = parent };
                         account.SubCategories.Add(subCategory);
                         return Ok(method, "SubCategory", new JsonObject { ["id"] = subCategory.Id });
                     case "smugmug.albums.get":
@@ -83,13 +86,29 @@ static class SmugMugApi
                         var holder = Find(account.SubCategories, q["SubCategoryID"]) ?? Find(account.Categories, q["CategoryID"]);
                         if (holder == null && q["SubCategoryID"] + q["CategoryID"] != "" || string.IsNullOrEmpty(q["Title"]))
                             return Fail(5, "invalid category or title");
-                        var album = new SmugNode(NextId(), q["Title"], holder);
+                        var album = new SmugNode { Id = NextId(), Name = q["Title"], Parent = holder };
                         account.Albums.Add(album);
                         return Ok(method, "Album", new JsonObject { ["id"] = album.Id, ["Key"] = "k" + album.Id });
                     default:
                         return Fail(17, "invalid method");
                 }
             }
+        });
+
+        // the account of a token, in XML: <rsp stat="ok"> with <Auth><User id="…" Name="…"/></Auth>, else stat="fail"
+        app.MapGet("/services/api/rest/1.3.0/", (HttpRequest request) =>
+        {
+            var account = Account(request);
+            XElement rsp;
+            if (account == null)
+                rsp = new XElement("rsp", new XAttribute("stat", "fail"), new XElement("err", new XAttribute("code", 98), new XAttribute("msg", "invalid/expired token")));
+            else if (request.Query["method"] != "smugmug.auth.checkAccessToken")
+                rsp = new XElement("rsp", new XAttribute("stat", "fail"), new XElement("err", new XAttribute("code", 17), new XAttribute("msg", "invalid method")));
+            else
+                rsp = new XElement("rsp", new XAttribute("stat", "ok"), new XElement("method", "smugmug.auth.checkAccessToken"), new XElement("Auth",
+                    new XElement("Token", new XAttribute("id", request.Query["oauth_token"].ToString())),
+                    new XElement("User", new XAttribute("id", account.Id), new XAttribute("Name", account.Name), new XAttribute("NickName", account.Name))));
+            return Results.Text(rsp.ToString(), "text/xml");
         });
 
         // the upload of one file into an album: the body is the file, the album and name are in headers
@@ -100,7 +119,7 @@ static class SmugMugApi
                 return Fail(98, "invalid/expired token");
             using var file = new MemoryStream();
             await request.Body.CopyToAsync(file);
-            lock (account)
+            lock (State)
             {
                 var album = Find(account.Albums, request.Headers["X-Smug-AlbumID"]);
                 if (album == null)

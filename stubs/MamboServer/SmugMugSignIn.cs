@@ -1,12 +1,12 @@
 // Plain stand-in for SmugMug's sign-in (the OAuth 1.0 authorisation in the browser), a sign-in service that is
 // not rebuilt here. It hands out request tokens, "authorises" one for a SmugMug account named in the query
-// (?name=..., else "mambo") without asking for a password, and trades it for an access token of the API replacement.
-using System.Text.Json.Nodes;
-
+// (?name=..., else "mambo") without asking for a password, then sends the browser to the callback address of the
+// consumer key, and trades the request token for an access token of the API replacement.
 static class SmugMugSignIn
 {
-    static readonly Dictionary<string, SmugAccount> requestTokens = new();
-    static readonly Dictionary<string, SmugAccount> accounts = new();
+    const string CallbackAddress = "https://www.photobackup.example/?Access=Full&Permissions=Modify&oauth_token=";
+
+    static ServerState State => ServerState.Current;
 
     static string NewToken() => Guid.NewGuid().ToString("N");
 
@@ -15,34 +15,33 @@ static class SmugMugSignIn
         app.MapGet("/services/oauth/getRequestToken.mg", () =>
         {
             string token = NewToken();
-            lock (requestTokens) { requestTokens[token] = null; }
+            lock (State) { State.RequestTokens[token] = null; }
             return "oauth_token=" + token + "&oauth_token_secret=" + NewToken();
         });
 
         app.MapGet("/services/oauth/authorize.mg", (string oauth_token, string name) =>
         {
             name ??= "mambo";
-            lock (requestTokens)
+            lock (State)
             {
-                if (!requestTokens.ContainsKey(oauth_token))
+                if (!State.RequestTokens.ContainsKey(oauth_token))
                     return Results.BadRequest("unknown request token");
-                if (!accounts.TryGetValue(name, out var account))
-                    account = accounts[name] = new SmugAccount(SmugMugApi.NextId().ToString(), name);
-                requestTokens[oauth_token] = account;
+                if (!State.Accounts.TryGetValue(name, out var account))
+                    account = State.Accounts[name] = new SmugAccount { Id = SmugMugApi.NextId().ToString(), Name = name };
+                State.RequestTokens[oauth_token] = account;
             }
-            return Results.Text("Access granted to " + name + ". You may close this window.");
+            return Results.Redirect(CallbackAddress + oauth_token);
         });
 
         app.MapGet("/services/oauth/getAccessToken.mg", (string oauth_token) =>
         {
-            SmugAccount account;
-            lock (requestTokens)
-            {
-                if (!requestTokens.Remove(oauth_token, out account) || account == null)
-                    return Results.BadRequest("request token not authorised");
-            }
             string token = NewToken();
-            lock (SmugMugApi.AccessTokens) { SmugMugApi.AccessTokens[token] = account; }
+            lock (State)
+            {
+                if (!State.RequestTokens.Remove(oauth_token, out var account) || account == null)
+                    return Results.BadRequest("request token not authorised");
+                State.AccessTokens[token] = account;
+            }
             return Results.Text("oauth_token=" + token + "&oauth_token_secret=" + NewToken());
         });
     }
