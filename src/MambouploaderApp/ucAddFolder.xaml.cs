@@ -821,21 +821,12 @@ namespace SmugmugUploader {
                                         if (result.Count() == 0) {
 
                                             String categoryId = "";
-                                            if (listOfSubCategories.Count > 0) {
-                                                var subcategoryid_for_album = listOfCategories.Where(list => list.Key == dir.Parent.ToString()).Select(list => list.Value);
-                                                foreach (var catId in subcategoryid_for_album) {
-                                                    categoryId = catId.ToString();
+                                            var categoryid_for_album = listOfCategories.Where(list => list.Key == dir.Parent.ToString()).Select(list => list.Value);
 
-                                                    break;
-                                                }
-                                            } else {
-                                                var categoryid_for_album = listOfCategories.Where(list => list.Key == dir.Parent.ToString()).Select(list => list.Value);
+                                            foreach (var catId in categoryid_for_album) {
+                                                categoryId = catId.ToString();
 
-                                                foreach (var catId in categoryid_for_album) {
-                                                    categoryId = catId.ToString();
-
-                                                    break;
-                                                }
+                                                break;
                                             }
 
 
