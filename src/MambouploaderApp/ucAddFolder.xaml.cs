@@ -923,7 +923,7 @@ namespace SmugmugUploader {
                             // upload this folder by its self without sorting into albums
                             while (liFilesPhotoTemp.Count > 0) {
                                 try {
-                                    if (GlobalConstFile.startClicked) {
+                                    if (GlobalConstFile.startClicked && !checkFolderIsPused(selectedFolderName_, fullFolderPathToShow)) {
                                         GlobalConstFile.IsUploadRunning = true;
 
                                         string tempUploadResponse = "";
@@ -997,7 +997,7 @@ namespace SmugmugUploader {
 
                             while (liFilesPhotoTemp.Count > 0) {
                                 try {
-                                    if (GlobalConstFile.startClicked) {
+                                    if (GlobalConstFile.startClicked && !checkFolderIsPused(selectedFolderName_, fullFolderPathToShow)) {
                                         GlobalConstFile.IsUploadRunning = true;
 
                                         string tempUploadResponse = "";
