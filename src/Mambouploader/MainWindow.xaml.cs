@@ -172,6 +172,29 @@ namespace SmugmugUploader
             return value == null ? "" : value.Replace("'", "''");
         }
 
+        /// <summary>
+        /// protects a password for this Windows user before it is stored in the local database
+        /// </summary>
+        private static string protectPassword(string password)
+        {
+            return Convert.ToBase64String(ProtectedData.Protect(System.Text.Encoding.UTF8.GetBytes(password), null, DataProtectionScope.CurrentUser));
+        }
+
+        /// <summary>
+        /// reads back a password that protectPassword stored; one stored before in plain text is read as it is
+        /// </summary>
+        private static string unprotectPassword(string storedPassword)
+        {
+            try
+            {
+                return System.Text.Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(storedPassword), null, DataProtectionScope.CurrentUser));
+            }
+            catch (Exception)
+            {
+                return storedPassword;
+            }
+        }
+
         public void autoSetTimeInterval()
         {
             try
@@ -246,7 +269,10 @@ namespace SmugmugUploader
         }
         #endregion
         #region method_GetFacebookAccountInfoIfConnected
-        public bool GetFacebookAccountInfoIfConnected(string email)
+        /// <summary>
+        /// whether the backend has a SmugMug account connected for the user; null when it could not tell
+        /// </summary>
+        public bool? GetFacebookAccountInfoIfConnected(string email)
         {
             try
             {
@@ -294,13 +320,13 @@ namespace SmugmugUploader
                 }
                 else
                 {
-                    return false;
+                    return null;
                 }
 
             }
             catch (Exception)
             {
-                return false;
+                return null;
             }
         }
         #endregion
@@ -317,7 +343,8 @@ namespace SmugmugUploader
                 DataTable tb_existOrNot = new DataTable();
 
                 //get Account details from online
-                if (GetFacebookAccountInfoIfConnected(GlobalConstFile.SmugmugUploader_UserEmail))
+                bool? accountConnected = GetFacebookAccountInfoIfConnected(GlobalConstFile.SmugmugUploader_UserEmail);
+                if (accountConnected == true)
                 {
 
                     DataTable tb_existOrNot_folderAndAccInfo = new DataTable();
@@ -356,7 +383,7 @@ namespace SmugmugUploader
                     AddNewAccountToList(GlobalConstFile.Smugmug_User_Name, "old");
                     loadSmugmugAlbum_ToChoose();
                 }
-                else
+                else if (accountConnected == false)
                 {
                     string delQuery = "Delete from folderAndAccountInfo where folderOrAccount='account' and appUserEmail='" + escapeSql(GlobalConstFile.SmugmugUploader_UserEmail) + "'";
                     pbmSqliteHelper.insertDeleteUpdateQuery(delQuery);
@@ -982,6 +1009,7 @@ namespace SmugmugUploader
                 //if user already logged in
                 if (objDataTable.Rows.Count > 0)
                 {
+                    objDataTable.Rows[0]["password"] = unprotectPassword(objDataTable.Rows[0]["password"].ToString());
                     App.Current.Dispatcher.Invoke(new Action(() =>
                     {
                         txb_loginEmail.Text = objDataTable.Rows[0]["loginEmail"].ToString();
@@ -1608,7 +1636,7 @@ namespace SmugmugUploader
 
             try
             {
-                string query = "INSERT INTO userInfo (mac_id, platform,loginEmail,password,autoUploadTime) VALUES ('" + escapeSql(macAddress) + "','" + escapeSql(platform) + "','" + escapeSql(loginEmail) + "','" + escapeSql(password) + "','" + timeInSeconds + "')";
+                string query = "INSERT INTO userInfo (mac_id, platform,loginEmail,password,autoUploadTime) VALUES ('" + escapeSql(macAddress) + "','" + escapeSql(platform) + "','" + escapeSql(loginEmail) + "','" + escapeSql(protectPassword(password)) + "','" + timeInSeconds + "')";
                 result = pbmSqliteHelper.insertDeleteUpdateQuery(query);
                 return result;
             }
@@ -1832,6 +1860,8 @@ namespace SmugmugUploader
 
                 if (!found)
                 {
+                    //the browser has not reached the callback yet: look again in a second
+                    Thread.Sleep(1000);
                     getRequired();
                 }
             }
@@ -1888,7 +1918,7 @@ namespace SmugmugUploader
                         link_flcrToken = new Uri(output_flcrToken);
 
                         Process myProcess = new Process();
-                        myProcess.StartInfo.FileName = "C:\\Program Files (x86)\\Internet Explorer\\iexplore.exe";
+                        myProcess.StartInfo.FileName = "iexplore.exe";
                         myProcess.StartInfo.Arguments = link_flcrToken.ToString() + " --new-window";
                         myProcess.Start();
                         getRequired();
@@ -2797,7 +2827,7 @@ namespace SmugmugUploader
         {
             try
             {
-                string UpdateUser_query = "update userInfo set loginEmail ='" + escapeSql(userid) + "' , password ='" + escapeSql(pwd) + "'";
+                string UpdateUser_query = "update userInfo set loginEmail ='" + escapeSql(userid) + "' , password ='" + escapeSql(protectPassword(pwd)) + "'";
                 pbmSqliteHelper.insertDeleteUpdateQuery(UpdateUser_query);
 
             }
