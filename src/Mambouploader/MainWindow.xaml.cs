@@ -425,19 +425,19 @@ namespace SmugmugUploader
                 //cll Url and get response
 
                 Uri link_getAlbums = new Uri(output_getAlbums);
-                HttpWebRequest geta = WebRequest.Create(link_getAlbums) as HttpWebRequest;
-                HttpWebResponse getalbs = geta.GetResponse() as HttpWebResponse;
-                StreamReader getsrsb = new StreamReader(getalbs.GetResponseStream());
-                string result_getAlbums = getsrsb.ReadToEnd();
-                getsrsb.Close();
+                HttpWebRequest request_getAlbums = WebRequest.Create(link_getAlbums) as HttpWebRequest;
+                HttpWebResponse response_getAlbums = request_getAlbums.GetResponse() as HttpWebResponse;
+                StreamReader reader_getAlbums = new StreamReader(response_getAlbums.GetResponseStream());
+                string result_getAlbums = reader_getAlbums.ReadToEnd();
+                reader_getAlbums.Close();
 
-                JObject trry_getAlbums;
-                trry_getAlbums = JObject.Parse(result_getAlbums);
+                JObject jsonResponse_getAlbums;
+                jsonResponse_getAlbums = JObject.Parse(result_getAlbums);
 
                 //appen values in dictionary
-                if (trry_getAlbums["Albums"] != null)
+                if (jsonResponse_getAlbums["Albums"] != null)
                 {
-                    foreach (JToken albumInfo in trry_getAlbums["Albums"])
+                    foreach (JToken albumInfo in jsonResponse_getAlbums["Albums"])
                     {
                         try
                         {
@@ -1743,7 +1743,7 @@ namespace SmugmugUploader
                             continue;
                         }
 
-                        AutomationElement appNameIEF = AutomationElement.FromHandle(process.MainWindowHandle);
+                        AutomationElement ieWindow = AutomationElement.FromHandle(process.MainWindowHandle);
 
                         System.Windows.Automation.Condition cond = new AndCondition(
                             new PropertyCondition(AutomationElement.ProcessIdProperty, process.Id),
@@ -1751,10 +1751,10 @@ namespace SmugmugUploader
                             new PropertyCondition(AutomationElement.IsContentElementProperty, true),
                             new PropertyCondition(AutomationElement.ControlTypeProperty, ControlType.Edit));
 
-                        AutomationElement el = appNameIEF.FindFirst(TreeScope.Descendants, cond);
-                        string nameIEF = ((ValuePattern)el.GetCurrentPattern(ValuePattern.Pattern)).Current.Value;
+                        AutomationElement addressBar = ieWindow.FindFirst(TreeScope.Descendants, cond);
+                        string ieAddress = ((ValuePattern)addressBar.GetCurrentPattern(ValuePattern.Pattern)).Current.Value;
 
-                        if (!nameIEF.Contains("https://www.photobackup.example/?Access="))
+                        if (!ieAddress.Contains("https://www.photobackup.example/?Access="))
                         {
                             continue;
                         }
@@ -1765,27 +1765,27 @@ namespace SmugmugUploader
 
                             #region Calling after Authorisation
                             OAuth.OAuthBase OAuth = new OAuth.OAuthBase();
-                            string nURL_flcrToken, nNormalizedUrl_flcrToken;
+                            string nURL_smgToken, nNormalizedUrl_smgToken;
 
                             // get access token
-                            Uri atWhiteURL = new Uri(System.Configuration.ConfigurationManager.AppSettings["smugmugOAuthAddress"] + "getAccessToken.mg");
+                            Uri URL_smgToken = new Uri(System.Configuration.ConfigurationManager.AppSettings["smugmugOAuthAddress"] + "getAccessToken.mg");
                             string consumerKey = GlobalConstFile.Smugmug_CONSUMER_KEY;
                             string consumerSecret = GlobalConstFile.Smugmug_CONSUMER_SECRET;
 
                             string timestamp = OAuth.GenerateTimeStamp();
                             string nonce = OAuth.GenerateNonce();
                             OAuth.includeVersion = true;
-                            string signature = OAuth.GenerateSignature(atWhiteURL, consumerKey, consumerSecret, GlobalConstFile.RespToken_Smg, GlobalConstFile.RespSecret_Smg, "GET", timestamp, nonce, OAuthSignatureTypes.HMACSHA1,
-                                out nURL_flcrToken, out nNormalizedUrl_flcrToken);
-                            String output = nURL_flcrToken + "?" + nNormalizedUrl_flcrToken + "&oauth_signature=" + OAuth.UrlEncode(signature);
+                            string signature = OAuth.GenerateSignature(URL_smgToken, consumerKey, consumerSecret, GlobalConstFile.RespToken_Smg, GlobalConstFile.RespSecret_Smg, "GET", timestamp, nonce, OAuthSignatureTypes.HMACSHA1,
+                                out nURL_smgToken, out nNormalizedUrl_smgToken);
+                            String output = nURL_smgToken + "?" + nNormalizedUrl_smgToken + "&oauth_signature=" + OAuth.UrlEncode(signature);
 
                             //cll Url and get response
                             Uri link = new Uri(output);
                             HttpWebRequest req = WebRequest.Create(link) as HttpWebRequest;
                             HttpWebResponse responsereply = req.GetResponse() as HttpWebResponse;
-                            StreamReader srsb = new StreamReader(responsereply.GetResponseStream());
-                            string result = srsb.ReadToEnd();
-                            srsb.Close();
+                            StreamReader reader_smgToken = new StreamReader(responsereply.GetResponseStream());
+                            string result = reader_smgToken.ReadToEnd();
+                            reader_smgToken.Close();
 
                             //Dont proceed unless token and secret exxtracted
                             if (result.Contains("oauth_token=") && result.Contains("oauth_token_secret="))
@@ -1795,33 +1795,33 @@ namespace SmugmugUploader
                             }
 
                             //call Smugmug to get users userid and name
-                            atWhiteURL = new Uri(System.Configuration.ConfigurationManager.AppSettings["smugmugRestApiAddress"] + "?method=smugmug.auth.checkAccessToken");
+                            URL_smgToken = new Uri(System.Configuration.ConfigurationManager.AppSettings["smugmugRestApiAddress"] + "?method=smugmug.auth.checkAccessToken");
                             consumerKey = GlobalConstFile.Smugmug_CONSUMER_KEY;
                             consumerSecret = GlobalConstFile.Smugmug_CONSUMER_SECRET;
 
                             timestamp = OAuth.GenerateTimeStamp();
                             nonce = OAuth.GenerateNonce();
                             OAuth.includeVersion = true;
-                            signature = OAuth.GenerateSignature(atWhiteURL, consumerKey, consumerSecret, GlobalConstFile.RespToken_Smg, GlobalConstFile.RespSecret_Smg, "GET", timestamp, nonce, OAuthSignatureTypes.HMACSHA1,
-                                out nURL_flcrToken, out nNormalizedUrl_flcrToken);
-                            output = nURL_flcrToken + "?" + nNormalizedUrl_flcrToken + "&oauth_signature=" + OAuth.UrlEncode(signature);
+                            signature = OAuth.GenerateSignature(URL_smgToken, consumerKey, consumerSecret, GlobalConstFile.RespToken_Smg, GlobalConstFile.RespSecret_Smg, "GET", timestamp, nonce, OAuthSignatureTypes.HMACSHA1,
+                                out nURL_smgToken, out nNormalizedUrl_smgToken);
+                            output = nURL_smgToken + "?" + nNormalizedUrl_smgToken + "&oauth_signature=" + OAuth.UrlEncode(signature);
 
                             //cll Url and get response
                             link = new Uri(output);
                             req = WebRequest.Create(link) as HttpWebRequest;
                             responsereply = req.GetResponse() as HttpWebResponse;
-                            srsb = new StreamReader(responsereply.GetResponseStream());
-                            result = srsb.ReadToEnd();
-                            srsb.Close();
+                            reader_smgToken = new StreamReader(responsereply.GetResponseStream());
+                            result = reader_smgToken.ReadToEnd();
+                            reader_smgToken.Close();
 
                             if (!result.Contains("fail"))
                             {
                                 XmlDocument doc = new XmlDocument();
                                 doc.LoadXml(result);
                                 string results_doc = JsonConvert.SerializeXmlNode(doc);
-                                JObject trry; trry = JObject.Parse(results_doc);
+                                JObject jsonResponse_checkAccessToken; jsonResponse_checkAccessToken = JObject.Parse(results_doc);
 
-                                string[] sArray = new string[2] { trry["rsp"]["Auth"]["User"]["@id"].ToString(), trry["rsp"]["Auth"]["User"]["@Name"].ToString() };
+                                string[] sArray = new string[2] { jsonResponse_checkAccessToken["rsp"]["Auth"]["User"]["@id"].ToString(), jsonResponse_checkAccessToken["rsp"]["Auth"]["User"]["@Name"].ToString() };
                                 GlobalConstFile.Smugmug_User_ID = sArray[0].ToString();
                                 GlobalConstFile.Smugmug_User_Name = sArray[1].ToString();
 
@@ -1878,48 +1878,48 @@ namespace SmugmugUploader
         {
             try
             {
-                string nURL_flcrToken, nNormalizedUrl_flcrToken;
+                string nURL_smgToken, nNormalizedUrl_smgToken;
                 OAuth.OAuthBase OAuth = new OAuth.OAuthBase();
 
                 try
                 {
                     // get request token
-                    Uri URL_flcrToken = new Uri(System.Configuration.ConfigurationManager.AppSettings["smugmugOAuthAddress"] + "getRequestToken.mg");
-                    string timestamp_flcrToken = OAuth.GenerateTimeStamp();
-                    string nonce_flcrToken = OAuth.GenerateNonce();
+                    Uri URL_smgToken = new Uri(System.Configuration.ConfigurationManager.AppSettings["smugmugOAuthAddress"] + "getRequestToken.mg");
+                    string timestamp_smgToken = OAuth.GenerateTimeStamp();
+                    string nonce_smgToken = OAuth.GenerateNonce();
                     OAuth.includeVersion = true;
-                    string signature_flcrToken = OAuth.GenerateSignature(URL_flcrToken, GlobalConstFile.Smugmug_CONSUMER_KEY, GlobalConstFile.Smugmug_CONSUMER_SECRET, "", "", "GET", timestamp_flcrToken, nonce_flcrToken, OAuthSignatureTypes.HMACSHA1,
-                        out nURL_flcrToken, out nNormalizedUrl_flcrToken);
-                    String output_flcrToken = nURL_flcrToken + "?" + nNormalizedUrl_flcrToken + "&oauth_signature=" + OAuth.UrlEncode(signature_flcrToken);
+                    string signature_smgToken = OAuth.GenerateSignature(URL_smgToken, GlobalConstFile.Smugmug_CONSUMER_KEY, GlobalConstFile.Smugmug_CONSUMER_SECRET, "", "", "GET", timestamp_smgToken, nonce_smgToken, OAuthSignatureTypes.HMACSHA1,
+                        out nURL_smgToken, out nNormalizedUrl_smgToken);
+                    String output_smgToken = nURL_smgToken + "?" + nNormalizedUrl_smgToken + "&oauth_signature=" + OAuth.UrlEncode(signature_smgToken);
 
                     //cll Url and get response
 
-                    Uri link_flcrToken = new Uri(output_flcrToken);
-                    HttpWebRequest req_flcrToken = WebRequest.Create(link_flcrToken) as HttpWebRequest;
-                    HttpWebResponse responsereply_flcrToken = req_flcrToken.GetResponse() as HttpWebResponse;
-                    StreamReader srsb_flcrToken = new StreamReader(responsereply_flcrToken.GetResponseStream());
-                    string result_flcrToken = srsb_flcrToken.ReadToEnd();
-                    srsb_flcrToken.Close();
+                    Uri link_smgToken = new Uri(output_smgToken);
+                    HttpWebRequest req_smgToken = WebRequest.Create(link_smgToken) as HttpWebRequest;
+                    HttpWebResponse responsereply_smgToken = req_smgToken.GetResponse() as HttpWebResponse;
+                    StreamReader reader_smgToken = new StreamReader(responsereply_smgToken.GetResponseStream());
+                    string result_smgToken = reader_smgToken.ReadToEnd();
+                    reader_smgToken.Close();
 
                     //Dont proceed unless token and secret exxtracted
-                    if (result_flcrToken.Contains("oauth_token=") && result_flcrToken.Contains("oauth_token_secret="))
+                    if (result_smgToken.Contains("oauth_token=") && result_smgToken.Contains("oauth_token_secret="))
                     {
-                        GlobalConstFile.RespToken_Smg = result_flcrToken.Split('&')[0].Replace("oauth_token=", "");
-                        GlobalConstFile.RespSecret_Smg = result_flcrToken.Split('&')[1].Replace("oauth_token_secret=", "");
+                        GlobalConstFile.RespToken_Smg = result_smgToken.Split('&')[0].Replace("oauth_token=", "");
+                        GlobalConstFile.RespSecret_Smg = result_smgToken.Split('&')[1].Replace("oauth_token_secret=", "");
 
                         //launch browser login
-                        URL_flcrToken = new Uri(System.Configuration.ConfigurationManager.AppSettings["smugmugOAuthAddress"] + "authorize.mg?Access=Full&Permissions=Modify");
-                        timestamp_flcrToken = OAuth.GenerateTimeStamp();
-                        nonce_flcrToken = OAuth.GenerateNonce();
+                        URL_smgToken = new Uri(System.Configuration.ConfigurationManager.AppSettings["smugmugOAuthAddress"] + "authorize.mg?Access=Full&Permissions=Modify");
+                        timestamp_smgToken = OAuth.GenerateTimeStamp();
+                        nonce_smgToken = OAuth.GenerateNonce();
                         OAuth.includeVersion = true;
-                        signature_flcrToken = OAuth.GenerateSignature(URL_flcrToken, GlobalConstFile.Smugmug_CONSUMER_KEY, GlobalConstFile.Smugmug_CONSUMER_SECRET, GlobalConstFile.RespToken_Smg, GlobalConstFile.RespSecret_Smg, "GET", timestamp_flcrToken, nonce_flcrToken, OAuthSignatureTypes.HMACSHA1,
-                            out nURL_flcrToken, out nNormalizedUrl_flcrToken);
-                        output_flcrToken = nURL_flcrToken + "?" + nNormalizedUrl_flcrToken + "&oauth_signature=" + OAuth.UrlEncode(signature_flcrToken);
-                        link_flcrToken = new Uri(output_flcrToken);
+                        signature_smgToken = OAuth.GenerateSignature(URL_smgToken, GlobalConstFile.Smugmug_CONSUMER_KEY, GlobalConstFile.Smugmug_CONSUMER_SECRET, GlobalConstFile.RespToken_Smg, GlobalConstFile.RespSecret_Smg, "GET", timestamp_smgToken, nonce_smgToken, OAuthSignatureTypes.HMACSHA1,
+                            out nURL_smgToken, out nNormalizedUrl_smgToken);
+                        output_smgToken = nURL_smgToken + "?" + nNormalizedUrl_smgToken + "&oauth_signature=" + OAuth.UrlEncode(signature_smgToken);
+                        link_smgToken = new Uri(output_smgToken);
 
                         Process myProcess = new Process();
                         myProcess.StartInfo.FileName = "iexplore.exe";
-                        myProcess.StartInfo.Arguments = link_flcrToken.ToString() + " --new-window";
+                        myProcess.StartInfo.Arguments = link_smgToken.ToString() + " --new-window";
                         myProcess.Start();
                         getRequired();
                     }
@@ -3392,34 +3392,34 @@ namespace SmugmugUploader
             {
                 Dictionary<string, string> get_data_ToCheckQuota = new Dictionary<string, string>();
                 Dictionary<string, string> get_Datato_Quota = new Dictionary<string, string>();
-                string cureentArg = e.Argument.ToString();
+                string currentArg = e.Argument.ToString();
                 string currentClicked = "";
-                if (cureentArg.ToString() == "Ambassadors")
+                if (currentArg.ToString() == "Ambassadors")
                 {
                     get_Datato_Quota.Add("ambassadors", "");
                     currentClicked = "ambassadors";
                 }
-                else if (cureentArg.ToString() == "testimonial")
+                else if (currentArg.ToString() == "testimonial")
                 {
                     get_Datato_Quota.Add("testimonial_click", "");
                     currentClicked = "testimonial_click";
                 }
-                else if (cureentArg.ToString() == "facebook")
+                else if (currentArg.ToString() == "facebook")
                 {
                     get_Datato_Quota.Add("facebook_click", "");
                     currentClicked = "facebook_click";
                 }
-                else if (cureentArg.ToString() == "twitter")
+                else if (currentArg.ToString() == "twitter")
                 {
                     get_Datato_Quota.Add("twitter_click", "");
                     currentClicked = "twitter_click";
                 }
-                else if (cureentArg.ToString() == "linkedin")
+                else if (currentArg.ToString() == "linkedin")
                 {
                     get_Datato_Quota.Add("linkedin_click", "");
                     currentClicked = "linkedin_click";
                 }
-                else if (cureentArg.ToString() == "email")
+                else if (currentArg.ToString() == "email")
                 {
                     get_Datato_Quota.Add("email_click", "");
                     currentClicked = "email_click";
@@ -3432,8 +3432,8 @@ namespace SmugmugUploader
                 string WebResponse = GlobalConstFile.NewAPICall(GlobalConstFile.GetTrackInviteEndPoint, "GET");
 
                 JObject jsonResponse = JObject.Parse(WebResponse);
-                int userTestimonialCount = Convert.ToInt32(jsonResponse["data"][currentClicked]);
-                int newClickedCount = userTestimonialCount + 1;
+                int currentClickedCount = Convert.ToInt32(jsonResponse["data"][currentClicked]);
+                int newClickedCount = currentClickedCount + 1;
 
                 //update
                 Dictionary<string, string> dict_data_update_newCount = new Dictionary<string, string>();

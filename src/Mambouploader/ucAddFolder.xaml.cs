@@ -429,10 +429,10 @@ namespace SmugmugUploader {
             try {
                 string myQueryCheckisSubPathExist = "select uploadSubFolder from folderAndAccountInfo where folderFullPath='" +
                     fullPath.Replace("'", "''") + "'";
-                object IsPusedObj = pbmSqliteHelper.scalarQuery(myQueryCheckisSubPathExist);
+                object uploadSubFolderObj = pbmSqliteHelper.scalarQuery(myQueryCheckisSubPathExist);
 
-                if (IsPusedObj != null) {
-                    if (IsPusedObj.ToString().ToUpper() == "FALSE") {
+                if (uploadSubFolderObj != null) {
+                    if (uploadSubFolderObj.ToString().ToUpper() == "FALSE") {
                         return false;
                     }
                     return true;
