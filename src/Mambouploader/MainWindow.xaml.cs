@@ -268,11 +268,11 @@ namespace SmugmugUploader
         {
         }
         #endregion
-        #region method_GetFacebookAccountInfoIfConnected
+        #region method_GetSmugmugAccountInfoIfConnected
         /// <summary>
         /// whether the backend has a SmugMug account connected for the user; null when it could not tell
         /// </summary>
-        public bool? GetFacebookAccountInfoIfConnected(string email)
+        public bool? GetSmugmugAccountInfoIfConnected(string email)
         {
             try
             {
@@ -343,7 +343,7 @@ namespace SmugmugUploader
                 DataTable tb_existOrNot = new DataTable();
 
                 //get Account details from online
-                bool? accountConnected = GetFacebookAccountInfoIfConnected(GlobalConstFile.SmugmugUploader_UserEmail);
+                bool? accountConnected = GetSmugmugAccountInfoIfConnected(GlobalConstFile.SmugmugUploader_UserEmail);
                 if (accountConnected == true)
                 {
 
@@ -398,7 +398,7 @@ namespace SmugmugUploader
             }
         }
         #endregion
-        #region method_loadFlickrAlbum_ToChoose
+        #region method_loadSmugmugAlbum_ToChoose
         public void loadSmugmugAlbum_ToChoose()
         {
             try
@@ -1182,7 +1182,7 @@ namespace SmugmugUploader
             }
         }
         #endregion
-        #region AddNewFlickrAccountToList
+        #region AddNewAccountToList
         public void AddNewAccountToList(string UserName, string source)
         {
             try
@@ -1207,7 +1207,7 @@ namespace SmugmugUploader
             }
         }
         #endregion
-        #region method_blurMAINlogin
+        #region method_GoToaccountSuccessAndAddFolderGrid
         public void GoToaccountSuccessAndAddFolderGrid()
         {
             try
@@ -1583,10 +1583,10 @@ namespace SmugmugUploader
 
 
         /// <summary>
-        /// method_GoToConnectFlickrGrid
+        /// method_GoToConnectSmugmugGrid
         /// </summary>
         /// <param name="name"></param>
-        public void GoToConnectFlickrGrid(string name)
+        public void GoToConnectSmugmugGrid(string name)
         {
             try
             {
@@ -2975,7 +2975,7 @@ namespace SmugmugUploader
             startUploader();
         }
         #endregion
-        #region DowObGetFilesToUpload
+        #region DoWork
         private void DoWork(object sender, DoWorkEventArgs e)
         {
             _busy.WaitOne();
