@@ -431,8 +431,7 @@ namespace SmugmugUploader
                 string result_getAlbums = reader_getAlbums.ReadToEnd();
                 reader_getAlbums.Close();
 
-                JObject jsonResponse_getAlbums;
-                jsonResponse_getAlbums = JObject.Parse(result_getAlbums);
+                JObject jsonResponse_getAlbums = JObject.Parse(result_getAlbums);
 
                 //appen values in dictionary
                 if (jsonResponse_getAlbums["Albums"] != null)
@@ -444,9 +443,9 @@ namespace SmugmugUploader
 
                             App.Current.Dispatcher.Invoke(new Action(() =>
                                 {
-                                    if (!GlobalConstFile.dictAlbum_Smugmug_ToChoose.ContainsKey(((JObject)albumInfo)["Title"].ToString()))
+                                    if (!GlobalConstFile.dictAlbum_Smugmug_ToChoose.ContainsKey(albumInfo["Title"].ToString()))
                                     {
-                                        GlobalConstFile.dictAlbum_Smugmug_ToChoose.Add(((JObject)albumInfo)["Title"].ToString(), ((JObject)albumInfo)["id"].ToString());
+                                        GlobalConstFile.dictAlbum_Smugmug_ToChoose.Add(albumInfo["Title"].ToString(), albumInfo["id"].ToString());
                                     }
                                 }));
 
@@ -1258,7 +1257,7 @@ namespace SmugmugUploader
                     try
                     {
                         FileSystemWatcher watcher_forSubfolder = new FileSystemWatcher();
-                        watcher_forSubfolder.Path = get_SubFoldersList[i].ToString();
+                        watcher_forSubfolder.Path = get_SubFoldersList[i];
                         watcher_forSubfolder.NotifyFilter = NotifyFilters.FileName | NotifyFilters.DirectoryName | NotifyFilters.LastWrite | NotifyFilters.LastAccess;
                         watcher_forSubfolder.Created += new FileSystemEventHandler(OnChanged);
                         watcher_forSubfolder.EnableRaisingEvents = true;
@@ -1819,11 +1818,10 @@ namespace SmugmugUploader
                                 XmlDocument doc = new XmlDocument();
                                 doc.LoadXml(result);
                                 string results_doc = JsonConvert.SerializeXmlNode(doc);
-                                JObject jsonResponse_checkAccessToken; jsonResponse_checkAccessToken = JObject.Parse(results_doc);
+                                JObject jsonResponse_checkAccessToken = JObject.Parse(results_doc);
 
-                                string[] sArray = new string[2] { jsonResponse_checkAccessToken["rsp"]["Auth"]["User"]["@id"].ToString(), jsonResponse_checkAccessToken["rsp"]["Auth"]["User"]["@Name"].ToString() };
-                                GlobalConstFile.Smugmug_User_ID = sArray[0].ToString();
-                                GlobalConstFile.Smugmug_User_Name = sArray[1].ToString();
+                                GlobalConstFile.Smugmug_User_ID = jsonResponse_checkAccessToken["rsp"]["Auth"]["User"]["@id"].ToString();
+                                GlobalConstFile.Smugmug_User_Name = jsonResponse_checkAccessToken["rsp"]["Auth"]["User"]["@Name"].ToString();
 
                                 bool checkPresenceOrNot = GlobalConstFile.checkFolderOrAccountExist("", "account", GlobalConstFile.Smugmug_User_ID);
 
@@ -1837,7 +1835,7 @@ namespace SmugmugUploader
                                     JObject resp_pushNurture = GlobalConstFile.NurturePush(GlobalConstFile.SmugmugUploader_UserEmail, GlobalConstFile.tag_accountConnected);
                                     ///---------------------------//
 
-                                    AddNewAccountToList(sArray[1].ToString(), "");
+                                    AddNewAccountToList(GlobalConstFile.Smugmug_User_Name, "");
                                     GetAddedFolders_exist("folder");
                                     loadSmugmugAlbum_ToChoose();
                                 }
@@ -1968,8 +1966,8 @@ namespace SmugmugUploader
         /// <returns></returns>
         public void LoadSubDirs(string dir, List<string> listOfSubFolders, string parentFolderPath)
         {
-            listOfSubFolders.Add(dir.ToString());
-            insertSubFoldersIntoDb(dir.ToString(), parentFolderPath);
+            listOfSubFolders.Add(dir);
+            insertSubFoldersIntoDb(dir, parentFolderPath);
             string[] subdirectoryEntries = Directory.GetDirectories(dir);
             foreach (string subdirectory in subdirectoryEntries)
             {
@@ -2006,15 +2004,15 @@ namespace SmugmugUploader
                         #region EntryFolderSub
                         #region Insert Folder Into DB
 
-                        if (!GlobalConstFile.checkFolderOrAccountExist(folderBrowseDialog.SelectedPath.ToString(), "folder", ""))
+                        if (!GlobalConstFile.checkFolderOrAccountExist(folderBrowseDialog.SelectedPath, "folder", ""))
                         {
-                            GlobalConstFile.addFolderOrAccountDetailsIntoDB("folder", directoryInfo_forFolderName.Name.ToString(), folderBrowseDialog.SelectedPath.ToString(), "", "", "", true);
+                            GlobalConstFile.addFolderOrAccountDetailsIntoDB("folder", directoryInfo_forFolderName.Name, folderBrowseDialog.SelectedPath, "", "", "", true);
 
                             #region GetSubFolders
                             string[] subdirectoryEntries = Directory.GetDirectories(folderBrowseDialog.SelectedPath);
                             foreach (string subdirectory in subdirectoryEntries)
                             {
-                                LoadSubDirs(subdirectory, listOfSubFolders, folderBrowseDialog.SelectedPath.ToString());
+                                LoadSubDirs(subdirectory, listOfSubFolders, folderBrowseDialog.SelectedPath);
                             }
                             #endregion
                             GetAddedFolders_exist("folder");
@@ -2034,7 +2032,7 @@ namespace SmugmugUploader
                     else
                     {
                         #region Insert Folder Into DB
-                        if (GlobalConstFile.addFolderOrAccountDetailsIntoDB("folder", directoryInfo_forFolderName.Name.ToString(), folderBrowseDialog.SelectedPath.ToString(), "", "", "", false))
+                        if (GlobalConstFile.addFolderOrAccountDetailsIntoDB("folder", directoryInfo_forFolderName.Name, folderBrowseDialog.SelectedPath, "", "", "", false))
                         {
                             //debug-----------------
                             if (!bgw_putIntoLogEntries.IsBusy)
@@ -2050,7 +2048,7 @@ namespace SmugmugUploader
                         #endregion
                     }
 
-                    DestinationWindow dest = new DestinationWindow(directoryInfo_forFolderName.Name.ToString(), folderBrowseDialog.SelectedPath.ToString(), this);
+                    DestinationWindow dest = new DestinationWindow(directoryInfo_forFolderName.Name, folderBrowseDialog.SelectedPath, this);
                     dest.ShowDialog();
                 }
             }
@@ -2339,14 +2337,14 @@ namespace SmugmugUploader
                     {
                         #region EntryFolderSub
                         #region Insert Folder Into DB
-                        if (!GlobalConstFile.checkFolderOrAccountExist(folderBrowseDialog.SelectedPath.ToString(), "folder", ""))
+                        if (!GlobalConstFile.checkFolderOrAccountExist(folderBrowseDialog.SelectedPath, "folder", ""))
                         {
                             //debug-----------------
                             if (!bgw_putIntoLogEntries.IsBusy)
                                 bgw_putIntoLogEntries.RunWorkerAsync(GlobalConstFile.SmugmugUploader_UserEmail + " Start- folder added with sub-folders " + DateTime.Now);
                             //------------------------------------
 
-                            GlobalConstFile.addFolderOrAccountDetailsIntoDB("folder", directoryInfo_forFolderName.Name.ToString(), folderBrowseDialog.SelectedPath.ToString(), "", "", "", true);
+                            GlobalConstFile.addFolderOrAccountDetailsIntoDB("folder", directoryInfo_forFolderName.Name, folderBrowseDialog.SelectedPath, "", "", "", true);
 
 
 
@@ -2354,7 +2352,7 @@ namespace SmugmugUploader
                             string[] subdirectoryEntries = Directory.GetDirectories(folderBrowseDialog.SelectedPath);
                             foreach (string subdirectory in subdirectoryEntries)
                             {
-                                LoadSubDirs(subdirectory, listOfSubFolders, folderBrowseDialog.SelectedPath.ToString());
+                                LoadSubDirs(subdirectory, listOfSubFolders, folderBrowseDialog.SelectedPath);
                             }
                             #endregion
                             GetAddedFolders_exist("folder");
@@ -2373,7 +2371,7 @@ namespace SmugmugUploader
                     else
                     {
                         #region Insert Folder Into DB
-                        if (GlobalConstFile.addFolderOrAccountDetailsIntoDB("folder", directoryInfo_forFolderName.Name.ToString(), folderBrowseDialog.SelectedPath.ToString(), "", "", "", false))
+                        if (GlobalConstFile.addFolderOrAccountDetailsIntoDB("folder", directoryInfo_forFolderName.Name, folderBrowseDialog.SelectedPath, "", "", "", false))
                         {
                             //debug-----------------
                             if (!bgw_putIntoLogEntries.IsBusy)
@@ -2396,7 +2394,7 @@ namespace SmugmugUploader
 
 
 
-                    DestinationWindow dest = new DestinationWindow(directoryInfo_forFolderName.Name.ToString(), folderBrowseDialog.SelectedPath.ToString(), this);
+                    DestinationWindow dest = new DestinationWindow(directoryInfo_forFolderName.Name, folderBrowseDialog.SelectedPath, this);
                     dest.ShowDialog();
                 }
 
@@ -2664,7 +2662,7 @@ namespace SmugmugUploader
 
                 this.Dispatcher.Invoke((Action)(() =>
                     {
-                        email = txb_registerEmail.Text.Trim().ToString();
+                        email = txb_registerEmail.Text.Trim();
                         pwd = txb_registerPwd.Password;
                         cnpwd = txb_registerConfPwd.Password;
                     }));
@@ -2684,7 +2682,7 @@ namespace SmugmugUploader
 
                 string strResponse_addUser = GlobalConstFile.insertNewUserIntoDB_UserTable(email,"","Windows","", pwd);
                 JObject jsonResponse_addUser = JObject.Parse(strResponse_addUser);
-                if (((JObject)jsonResponse_addUser).ToString().Contains("status"))
+                if (jsonResponse_addUser.ToString().Contains("status"))
                 {
                     if (jsonResponse_addUser["status"].ToString().ToUpper() == "SUCCESS")
                     {
@@ -2723,7 +2721,7 @@ namespace SmugmugUploader
 
                 this.Dispatcher.Invoke((Action)(() =>
                 {
-                    email = txb_loginEmail.Text.ToString();
+                    email = txb_loginEmail.Text;
                     pwd = txb_loginPwd.Password;
                     lbl_ShowErrorMsg.Visibility = System.Windows.Visibility.Collapsed;
                 }));
@@ -3394,32 +3392,32 @@ namespace SmugmugUploader
                 Dictionary<string, string> get_Datato_Quota = new Dictionary<string, string>();
                 string currentArg = e.Argument.ToString();
                 string currentClicked = "";
-                if (currentArg.ToString() == "Ambassadors")
+                if (currentArg == "Ambassadors")
                 {
                     get_Datato_Quota.Add("ambassadors", "");
                     currentClicked = "ambassadors";
                 }
-                else if (currentArg.ToString() == "testimonial")
+                else if (currentArg == "testimonial")
                 {
                     get_Datato_Quota.Add("testimonial_click", "");
                     currentClicked = "testimonial_click";
                 }
-                else if (currentArg.ToString() == "facebook")
+                else if (currentArg == "facebook")
                 {
                     get_Datato_Quota.Add("facebook_click", "");
                     currentClicked = "facebook_click";
                 }
-                else if (currentArg.ToString() == "twitter")
+                else if (currentArg == "twitter")
                 {
                     get_Datato_Quota.Add("twitter_click", "");
                     currentClicked = "twitter_click";
                 }
-                else if (currentArg.ToString() == "linkedin")
+                else if (currentArg == "linkedin")
                 {
                     get_Datato_Quota.Add("linkedin_click", "");
                     currentClicked = "linkedin_click";
                 }
-                else if (currentArg.ToString() == "email")
+                else if (currentArg == "email")
                 {
                     get_Datato_Quota.Add("email_click", "");
                     currentClicked = "email_click";
@@ -3438,7 +3436,7 @@ namespace SmugmugUploader
                 //update
                 Dictionary<string, string> dict_data_update_newCount = new Dictionary<string, string>();
 
-                dict_data_update_newCount.Add(currentClicked.ToString(), newClickedCount.ToString());
+                dict_data_update_newCount.Add(currentClicked, newClickedCount.ToString());
 
                 // Schema
                 string get_JsonData_update = JsonConvert.SerializeObject(dict_data_update_newCount, Newtonsoft.Json.Formatting.Indented);

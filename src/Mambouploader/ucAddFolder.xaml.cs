@@ -50,7 +50,6 @@ namespace SmugmugUploader {
                 this.mainFrm = MainLoc;
                 this.isNewFolder = IsNewFolder;
                 smg_token = token; smg_token_secret = token_secret;
-                progressBarP = new ProgressBar();
                 progressBarP = this.progressBarForUpload;
                 sourceRecvd = source;
                 if (isPaused) {
@@ -185,7 +184,7 @@ namespace SmugmugUploader {
         }
 
         public void LoadSubDirs(String dir, String parentFolderPath) {
-            insertSubFoldersIntoDb(dir.ToString(), parentFolderPath);
+            insertSubFoldersIntoDb(dir, parentFolderPath);
             string[] subDirs = System.IO.Directory.GetDirectories(dir);
             foreach (string subDir in subDirs)
                 LoadSubDirs(subDir, parentFolderPath);
@@ -242,7 +241,7 @@ namespace SmugmugUploader {
 
                     for (int loop = 0; loop < subPathsList.Count; loop++) {
                         try {
-                            string[] imgs_list = System.IO.Directory.GetFiles(subPathsList[loop].ToString());
+                            string[] imgs_list = System.IO.Directory.GetFiles(subPathsList[loop]);
                             foreach (string file_loc in imgs_list) {
                                 try {
 
@@ -262,7 +261,7 @@ namespace SmugmugUploader {
                                         DirectoryInfo temp_dirInfo = new DirectoryInfo(file_loc);
                                         string full_path_temp = System.IO.Path.GetDirectoryName(file_loc);
                                         DirectoryInfo temp_folder_name = new DirectoryInfo(fullFolderPathToShow);
-                                        filesToUpload temp_collection_object = new filesToUpload(temp_dirInfo.Parent.ToString(), file_loc, full_path_temp, fullFolderPathToShow, temp_folder_name.Name.ToString());
+                                        filesToUpload temp_collection_object = new filesToUpload(temp_dirInfo.Parent.ToString(), file_loc, full_path_temp, fullFolderPathToShow, temp_folder_name.Name);
                                         collection_of_files.Add(temp_collection_object);
 
                                     } else if (extension.ToUpper() == ".AVI" || extension.ToUpper() == ".MP4" || extension.ToUpper() == ".MOV" || extension.ToUpper() == ".3GP" || extension.ToUpper() == ".MPEG" || extension.ToUpper() == ".FLV" || extension.ToUpper() == ".WMV" || extension.ToUpper() == ".WAV" || extension.ToUpper() == ".MKV") {
@@ -275,7 +274,7 @@ namespace SmugmugUploader {
 
                                         string full_path_temp = System.IO.Path.GetDirectoryName(file_loc);
                                         DirectoryInfo temp_folder_name = new DirectoryInfo(fullFolderPathToShow);
-                                        filesToUpload temp_collection_object = new filesToUpload(temp_dirInfo.Parent.ToString(), file_loc, full_path_temp, fullFolderPathToShow, temp_folder_name.Name.ToString());
+                                        filesToUpload temp_collection_object = new filesToUpload(temp_dirInfo.Parent.ToString(), file_loc, full_path_temp, fullFolderPathToShow, temp_folder_name.Name);
                                         collection_of_files.Add(temp_collection_object);
 
                                     }
@@ -288,8 +287,8 @@ namespace SmugmugUploader {
 
 
 
-                            String albumName = new DirectoryInfo(subPathsList[loop].ToString()).Name;
-                            dictAlbumAndFilePath_Loc.Add(albumName.ToString(), listOfFilesToUpload);
+                            String albumName = new DirectoryInfo(subPathsList[loop]).Name;
+                            dictAlbumAndFilePath_Loc.Add(albumName, listOfFilesToUpload);
 
 
                         }
@@ -642,20 +641,20 @@ namespace SmugmugUploader {
                                     for (int in_ctr = startLoop1; in_ctr < count; in_ctr++) {
                                         try {
 
-                                            String albumName = directories[in_ctr].ToString();
+                                            String albumName = directories[in_ctr];
 
-                                            var result = listOfAlbums.Where(list => list.SubCategory_Name == directories[startLoop1 - 1].ToString() && list.album_name == albumName).Select(list => list.SubCategory_Id);
+                                            var result = listOfAlbums.Where(list => list.SubCategory_Name == directories[startLoop1 - 1] && list.album_name == albumName).Select(list => list.SubCategory_Id);
 
                                             if (result.Count() == 0) {
-                                                var category_Id = listOfSubCategories.Where(list => list.Key == directories[startLoop1 - 1].ToString()).Select(list => list.Value);
+                                                var category_Id = listOfSubCategories.Where(list => list.Key == directories[startLoop1 - 1]).Select(list => list.Value);
                                                 // get category_id for the album
                                                 String categoryid = "";
                                                 foreach (var catId in category_Id) {
-                                                    categoryid = catId.ToString();
+                                                    categoryid = catId;
                                                     break;
                                                 }
 
-                                                String createAlbational = SmugFunc.CreateAlbum(albumName, categoryid);
+                                                SmugFunc.CreateAlbum(albumName, categoryid);
                                                 listOfAlbums = SmugFunc.GetAlbums();
                                             }
 
@@ -669,7 +668,7 @@ namespace SmugmugUploader {
                                 } else {
 
                                     for (int z = startLoop; z < directories.Length; z++) {
-                                        String FolderName = directories[z].ToString();
+                                        String FolderName = directories[z];
                                         if (FolderName == collection_of_files[0].root_path_folderName) {
                                             // first we need to check its smugmug id
                                             // dictionary is key name, id as value
@@ -687,7 +686,7 @@ namespace SmugmugUploader {
                                                 //then we need to load corresponding sub folders for this root folder
                                                 var category_Id = listOfCategories.Where(list => list.Key == RootFolder).Select(list => list.Value);
                                                 foreach (var catId in category_Id) {
-                                                    category_id = catId.ToString();
+                                                    category_id = catId;
                                                     listOfSubCategories.Clear();
                                                     listOfSubCategories = SmugFunc.GetSubCategories(category_id);
                                                     break;
@@ -699,7 +698,7 @@ namespace SmugmugUploader {
                                             var result = listOfSubCategories.Where(list => list.Key == FolderName).Select(list => list.Value);
                                             if (result.Count() == 0) {
                                                 String subCreatedId = "";
-                                                String prevDirNameToFind = directories[z - 1].ToString();
+                                                String prevDirNameToFind = directories[z - 1];
 
                                                 if (prevDirNameToFind == RootFolder) {
 
@@ -713,7 +712,7 @@ namespace SmugmugUploader {
 
                                                     var subFolder_id = listOfSubCategories.Where(list => list.Key == prevDirNameToFind).Select(list => list.Value);
                                                     foreach (var subfolderid in subFolder_id) {
-                                                        subCategoryId = subfolderid.ToString();
+                                                        subCategoryId = subfolderid;
                                                         break;
                                                     }
 
@@ -775,12 +774,12 @@ namespace SmugmugUploader {
 
                     string[] file_loc = System.IO.Directory.GetFiles(fullFolderPathToShow, "*");
                     DirectoryInfo dirName = new DirectoryInfo(fullFolderPathToShow);
-                    rootCategoryName = dirName.Name.ToString();
+                    rootCategoryName = dirName.Name;
                     if (file_loc.Length != 0) {
                         var categoryid_for_album = listOfCategories.Where(list => list.Key == dirName.Name).Select(list => list.Value);
                         String categoryId = "";
                         foreach (var catId in categoryid_for_album) {
-                            categoryId = catId.ToString();
+                            categoryId = catId;
                             break;
                         }
 
@@ -800,12 +799,12 @@ namespace SmugmugUploader {
                                 DirectoryInfo dirName_one = new DirectoryInfo(dir.FullName);
                                 DirectoryInfo[] subdirs = dirName_one.GetDirectories();
                                 if (subdirs.Length != 0) {
-                                    var result = listOfAlbums.Where(list => list.category_Name == rootCategoryName && list.album_name == dir.Name.ToString()).Select(list => list.SubCategory_Id);
+                                    var result = listOfAlbums.Where(list => list.category_Name == rootCategoryName && list.album_name == dir.Name).Select(list => list.SubCategory_Id);
                                     if (result.Count() == 0) {
-                                        var subcategoryid_for_album = listOfSubCategories.Where(list => list.Key == dir.Name.ToString()).Select(list => list.Value);
+                                        var subcategoryid_for_album = listOfSubCategories.Where(list => list.Key == dir.Name).Select(list => list.Value);
                                         String categoryId = "";
                                         foreach (var catId in subcategoryid_for_album) {
-                                            categoryId = catId.ToString();
+                                            categoryId = catId;
                                             break;
                                         }
                                         String response = "";
@@ -817,14 +816,14 @@ namespace SmugmugUploader {
                                     }
                                 } else {
                                     if (dir.Parent.ToString() == rootCategoryName) {
-                                        var result = listOfAlbums.Where(list => list.category_Name == rootCategoryName && list.album_name == dir.Name.ToString()).Select(list => list.Category_id);
+                                        var result = listOfAlbums.Where(list => list.category_Name == rootCategoryName && list.album_name == dir.Name).Select(list => list.Category_id);
                                         if (result.Count() == 0) {
 
                                             String categoryId = "";
                                             var categoryid_for_album = listOfCategories.Where(list => list.Key == dir.Parent.ToString()).Select(list => list.Value);
 
                                             foreach (var catId in categoryid_for_album) {
-                                                categoryId = catId.ToString();
+                                                categoryId = catId;
 
                                                 break;
                                             }
@@ -837,14 +836,14 @@ namespace SmugmugUploader {
                                             listOfAlbums = SmugFunc.GetAlbums();
                                         }
                                     } else {
-                                        var result = listOfAlbums.Where(list => list.category_Name == rootCategoryName && list.album_name == dir.Name.ToString() && list.SubCategory_Name == dir.Parent.ToString()).Select(list => list.SubCategory_Id);
+                                        var result = listOfAlbums.Where(list => list.category_Name == rootCategoryName && list.album_name == dir.Name && list.SubCategory_Name == dir.Parent.ToString()).Select(list => list.SubCategory_Id);
                                         if (result.Count() == 0) {
 
                                             String categoryId = "";
                                             if (listOfSubCategories.Count > 0) {
                                                 var subcategoryid_for_album = listOfSubCategories.Where(list => list.Key == dir.Parent.ToString()).Select(list => list.Value);
                                                 foreach (var catId in subcategoryid_for_album) {
-                                                    categoryId = catId.ToString();
+                                                    categoryId = catId;
 
                                                     break;
                                                 }
@@ -852,7 +851,7 @@ namespace SmugmugUploader {
                                                 var categoryid_for_album = listOfCategories.Where(list => list.Key == dir.Parent.ToString()).Select(list => list.Value);
 
                                                 foreach (var catId in categoryid_for_album) {
-                                                    categoryId = catId.ToString();
+                                                    categoryId = catId;
 
                                                     break;
                                                 }
@@ -951,7 +950,7 @@ namespace SmugmugUploader {
                                                 // get album id
                                                 String albumid = "";
                                                 foreach (var catId in result2) {
-                                                    albumid = catId.ToString();
+                                                    albumid = catId;
                                                     break;
                                                 }
 
@@ -1022,7 +1021,7 @@ namespace SmugmugUploader {
                                                 // get album id
                                                 String albumid = "";
                                                 foreach (var catId in result2) {
-                                                    albumid = catId.ToString();
+                                                    albumid = catId;
                                                     break;
                                                 }
                                                 if (!mainFrm.performQuotaFunc("upload")) {
@@ -1049,10 +1048,10 @@ namespace SmugmugUploader {
 
                                             } else {
                                                 // get album id
-                                                var result_cat = listOfAlbums.Where(list => list.album_name == files_.folder_name && list.category_Name == info.Parent.Name.ToString()).Select(list => list.album_Id);
+                                                var result_cat = listOfAlbums.Where(list => list.album_name == files_.folder_name && list.category_Name == info.Parent.Name).Select(list => list.album_Id);
                                                 String albumid = "";
                                                 foreach (var catId in result_cat) {
-                                                    albumid = catId.ToString();
+                                                    albumid = catId;
                                                     break;
                                                 }
 
@@ -1270,9 +1269,9 @@ namespace SmugmugUploader {
                         foreach (JToken albumInfo in jsonfilerespone["Albums"]) {
                             try {
                                 this.Dispatcher.Invoke((Action)(() => {
-                                    if (!GlobalConstFile.dictAlbum_Smugmug.ContainsKey(((JObject)albumInfo)["Title"].ToString())) {
+                                    if (!GlobalConstFile.dictAlbum_Smugmug.ContainsKey(albumInfo["Title"].ToString())) {
 
-                                        GlobalConstFile.dictAlbum_Smugmug.Add(((JObject)albumInfo)["Title"].ToString(), ((JObject)albumInfo)["id"].ToString());
+                                        GlobalConstFile.dictAlbum_Smugmug.Add(albumInfo["Title"].ToString(), albumInfo["id"].ToString());
                                     }
 
                                 }));
