@@ -25,7 +25,6 @@ namespace SmugmugUploader
         public static string RespToken_Smg = "";
         public static string RespSecret_Smg = "";
         public static string AffiliateCode = "";
-        public static string user_id_pbmTUser = "";
         public static string userCurrentPlan = "free";
         public static int freeUserQuota = 500;
         public static int autoIntervalTimeSet = 30;

@@ -276,23 +276,7 @@ namespace SmugmugUploader
         {
             try
             {
-                Dictionary<string, string> getAccInfo_DataToCredentialValidate = new Dictionary<string, string>();
-                Dictionary<string, string> getAccInfo_DataToSend = new Dictionary<string, string>();
-
-                getAccInfo_DataToCredentialValidate.Add("login_email", email);
-
-                getAccInfo_DataToSend.Add("smugmug_username_windows", "");
-                getAccInfo_DataToSend.Add("smugmug_id_windows", "");
-                getAccInfo_DataToSend.Add("token_windows", "");
-                getAccInfo_DataToSend.Add("token_secret_windows", "");
-
-                // Schema
-                string getAccInfo_JsonDataToCredentialValidate = JsonConvert.SerializeObject(getAccInfo_DataToCredentialValidate, Newtonsoft.Json.Formatting.Indented);
-                string getAccInfo_JsonDataToSend = JsonConvert.SerializeObject(getAccInfo_DataToSend, Newtonsoft.Json.Formatting.Indented);
-
                 string getAccInfo_RespWebResponse = GlobalConstFile.NewAPICall(GlobalConstFile.GetUserDetailsEndPoint, "GET");
-                string getAccInfo_RespWebResponse_data = getAccInfo_RespWebResponse.Replace("{\"status\":\"success\",\"data\":", "");
-                string getAccInfo_FlickrResponseData = getAccInfo_RespWebResponse_data.Remove(getAccInfo_RespWebResponse_data.Length - 3, 3);
 
                 JObject getAccInfo_jsonResponse = JObject.Parse(getAccInfo_RespWebResponse);
                 if (getAccInfo_jsonResponse["status"].ToString().ToUpper().Equals("SUCCESS"))
@@ -339,8 +323,6 @@ namespace SmugmugUploader
                 {
                     GlobalConstFile.stkpnl_UC_AddNEwAccount.Children.Clear();
                 }));
-
-                DataTable tb_existOrNot = new DataTable();
 
                 //get Account details from online
                 bool? accountConnected = GetSmugmugAccountInfoIfConnected(GlobalConstFile.SmugmugUploader_UserEmail);
@@ -631,7 +613,6 @@ namespace SmugmugUploader
 
                     //Build version
                     String installVersion = System.Configuration.ConfigurationManager.AppSettings["installVersion"].ToString();
-                    var orginalVersion = installVersion;
                     installVersion = installVersion.Replace(".", "");
                     String buildVersion = System.Configuration.ConfigurationManager.AppSettings["buildVersion"].ToString();
                     installVersion = installVersion + buildVersion;
@@ -725,7 +706,6 @@ namespace SmugmugUploader
 
                     //Build version
                     String installVersion = System.Configuration.ConfigurationManager.AppSettings["installVersion"].ToString();
-                    var orginalVersion = installVersion;
                     installVersion = installVersion.Replace(".", "");
                     String buildVersion = System.Configuration.ConfigurationManager.AppSettings["buildVersion"].ToString();
                     installVersion = installVersion + buildVersion;
@@ -1287,7 +1267,6 @@ namespace SmugmugUploader
         public void GetTotalBackedUpFiles()
         {
             #region try
-            DataTable tb_totalFiles = new DataTable();
             try
             {
                 int totalFilesBackedUp = checkIfFreeQuotaExceedsNEW();
@@ -1324,7 +1303,6 @@ namespace SmugmugUploader
         public void GetTotalBackedUpFiles_atStart()
         {
             #region try
-            DataTable tb_totalFiles = new DataTable();
             try
             {
 
@@ -1368,22 +1346,7 @@ namespace SmugmugUploader
 
             try
             {
-                Dictionary<string, string> get_DataToCheckLogin = new Dictionary<string, string>();
-                Dictionary<string, string> get_DataToSend_PhVdCount = new Dictionary<string, string>();
-
-                get_DataToCheckLogin.Add("user_id", GlobalConstFile.user_id_pbmTUser);
-
-                get_DataToSend_PhVdCount.Add("smugmug_pic_count_windows", "");
-                get_DataToSend_PhVdCount.Add("smugmug_vid_count_windows", "");
-                get_DataToSend_PhVdCount.Add("monthly_quota_smugmug_windows", "");
-
-                // Schema
-                string get_JsonDataToCheckLogin = JsonConvert.SerializeObject(get_DataToCheckLogin, Newtonsoft.Json.Formatting.Indented);
-                string get_JsonDataToSend_PhVdCount = JsonConvert.SerializeObject(get_DataToSend_PhVdCount, Newtonsoft.Json.Formatting.Indented);
-
                 string get_RespWebResponse = GlobalConstFile.NewAPICall(GlobalConstFile.GetUploaderAccountDetails, "GET");
-                string get_RespWebResponse_data = get_RespWebResponse.Replace("{\"status\":\"success\",\"data\":", "");
-                string get_FlickrResponseData = get_RespWebResponse_data.Remove(get_RespWebResponse_data.Length - 1, 1);
 
                 JObject jsonResponse = JObject.Parse(get_RespWebResponse);
                 if (jsonResponse["status"].ToString().ToUpper().Equals("SUCCESS"))
@@ -2219,23 +2182,7 @@ namespace SmugmugUploader
 
             try
             {
-                Dictionary<string, string> dict_user_toSendToCheckQuota = new Dictionary<string, string>();
-                Dictionary<string, string> dict_DataToSendToCheckQuota = new Dictionary<string, string>();
-
-                dict_user_toSendToCheckQuota.Add("user_id", GlobalConstFile.user_id_pbmTUser);
-
-                dict_DataToSendToCheckQuota.Add("smugmug_pic_count_windows", "");
-                dict_DataToSendToCheckQuota.Add("smugmug_vid_count_windows", "");
-                dict_DataToSendToCheckQuota.Add("monthly_quota_smugmug_windows", "");
-
-                // Schema
-                string get_JsonData_QuotalCheck = JsonConvert.SerializeObject(dict_user_toSendToCheckQuota, Newtonsoft.Json.Formatting.Indented);
-                string get_JsonDataToSend_QuotalCheck = JsonConvert.SerializeObject(dict_DataToSendToCheckQuota, Newtonsoft.Json.Formatting.Indented);
-
                 string queryQuotaWebResponse = GlobalConstFile.NewAPICall(GlobalConstFile.GetUploaderAccountDetails, "GET");
-
-                string queryWebResponse_data = queryQuotaWebResponse.Replace("{\"status\":\"success\",\"data\":", "");
-                string queryQuotaResponseData = queryWebResponse_data.Remove(queryWebResponse_data.Length - 1, 1);
 
                 JObject jsonQuotaResponse = JObject.Parse(queryQuotaWebResponse);
                 if (jsonQuotaResponse["status"].ToString().ToUpper().Equals("SUCCESS"))
@@ -3234,24 +3181,9 @@ namespace SmugmugUploader
 
         public int getFreeQuota(string email)
         {
-            DataTable tb_totalFiles = new DataTable();
             try
             {
-
-                Dictionary<string, string> get_files_Data = new Dictionary<string, string>();
-                Dictionary<string, string> get_files_DataToSend = new Dictionary<string, string>();
-
-                get_files_Data.Add("login_email", email);
-
-                get_files_DataToSend.Add("photo_max", "");
-
-                // Schema
-                string get_files_JsonData = JsonConvert.SerializeObject(get_files_Data, Newtonsoft.Json.Formatting.Indented);
-                string get_files_JsonDataToSend = JsonConvert.SerializeObject(get_files_DataToSend, Newtonsoft.Json.Formatting.Indented);
-
                 string WebResponse = GlobalConstFile.NewAPICall(GlobalConstFile.GetQuotaAllotedEndpoint, "GET");
-                string WebResponse_data = WebResponse.Replace("{\"status\":\"success\",\"data\":", "");
-                string flickrResponseData = WebResponse_data.Remove(WebResponse_data.Length - 1, 1);
 
                 JObject jsonResponse = JObject.Parse(WebResponse);
                 if (jsonResponse["status"].ToString().ToUpper().Equals("SUCCESS"))
@@ -3296,19 +3228,6 @@ namespace SmugmugUploader
 
             try
             {
-
-                Dictionary<string, string> get_DataToCheckQuota = new Dictionary<string, string>();
-                Dictionary<string, string> get_DataToSendToCheckQuota = new Dictionary<string, string>();
-
-                get_DataToCheckQuota.Add("login_email", GlobalConstFile.SmugmugUploader_UserEmail);
-
-                get_DataToSendToCheckQuota.Add("photo_used", "");
-
-
-                // Schema
-                string get_JsonData = JsonConvert.SerializeObject(get_DataToCheckQuota, Newtonsoft.Json.Formatting.Indented);
-                string get_JsonDataToSend = JsonConvert.SerializeObject(get_DataToSendToCheckQuota, Newtonsoft.Json.Formatting.Indented);
-
                 string queryWebResponse = GlobalConstFile.NewAPICall(GlobalConstFile.GetQuotaAllotedEndpoint, "GET");
 
                 JObject jsonResponse = JObject.Parse(queryWebResponse);
@@ -3335,20 +3254,6 @@ namespace SmugmugUploader
         {
             try
             {
-                Dictionary<string, string> get_dict_user = new Dictionary<string, string>();
-                Dictionary<string, string> get_tosend_data = new Dictionary<string, string>();
-                string get_json_data, get_json_data_tosend;
-
-                get_dict_user.Add("login_email", email);
-                get_json_data = JsonConvert.SerializeObject(get_dict_user, Newtonsoft.Json.Formatting.Indented);
-
-                //toSend
-                get_tosend_data = new Dictionary<string, string>();
-                get_tosend_data.Add("photo_max", "");
-                get_tosend_data.Add("photo_used", "");
-
-                get_json_data_tosend = JsonConvert.SerializeObject(get_tosend_data, Newtonsoft.Json.Formatting.Indented);
-
                 string WebResponse = GlobalConstFile.NewAPICall(GlobalConstFile.GetQuotaAllotedEndpoint, "GET");
 
                 JObject jsonResponse = JObject.Parse(WebResponse);
@@ -3389,43 +3294,32 @@ namespace SmugmugUploader
             try
             {
                 Dictionary<string, string> get_data_ToCheckQuota = new Dictionary<string, string>();
-                Dictionary<string, string> get_Datato_Quota = new Dictionary<string, string>();
                 string currentArg = e.Argument.ToString();
                 string currentClicked = "";
                 if (currentArg == "Ambassadors")
                 {
-                    get_Datato_Quota.Add("ambassadors", "");
                     currentClicked = "ambassadors";
                 }
                 else if (currentArg == "testimonial")
                 {
-                    get_Datato_Quota.Add("testimonial_click", "");
                     currentClicked = "testimonial_click";
                 }
                 else if (currentArg == "facebook")
                 {
-                    get_Datato_Quota.Add("facebook_click", "");
                     currentClicked = "facebook_click";
                 }
                 else if (currentArg == "twitter")
                 {
-                    get_Datato_Quota.Add("twitter_click", "");
                     currentClicked = "twitter_click";
                 }
                 else if (currentArg == "linkedin")
                 {
-                    get_Datato_Quota.Add("linkedin_click", "");
                     currentClicked = "linkedin_click";
                 }
                 else if (currentArg == "email")
                 {
-                    get_Datato_Quota.Add("email_click", "");
                     currentClicked = "email_click";
                 }
-
-
-                string get_JsonData = JsonConvert.SerializeObject(get_data_ToCheckQuota, Newtonsoft.Json.Formatting.Indented);
-                string get_JsonDataToSend = JsonConvert.SerializeObject(get_Datato_Quota, Newtonsoft.Json.Formatting.Indented);
 
                 string WebResponse = GlobalConstFile.NewAPICall(GlobalConstFile.GetTrackInviteEndPoint, "GET");
 
@@ -3438,8 +3332,6 @@ namespace SmugmugUploader
 
                 dict_data_update_newCount.Add(currentClicked, newClickedCount.ToString());
 
-                // Schema
-                string get_JsonData_update = JsonConvert.SerializeObject(dict_data_update_newCount, Newtonsoft.Json.Formatting.Indented);
                 JObject _jsonRepUpdate_para = GlobalConstFile.updateDatabase(get_data_ToCheckQuota, dict_data_update_newCount, GlobalConstFile.UpdateTrackInviteEndPoint);
             }
             catch (Exception eee)
