@@ -1594,11 +1594,11 @@ namespace SmugmugUploader
         public int MAC_AddessExistOrNot(string macAddress, string platform, string loginEmail, string password)
         {
             int result = 0;
-            int timeInSeconds = 30;
+            int timeInMinutes = 30;
 
             try
             {
-                string query = "INSERT INTO userInfo (mac_id, platform,loginEmail,password,autoUploadTime) VALUES ('" + escapeSql(macAddress) + "','" + escapeSql(platform) + "','" + escapeSql(loginEmail) + "','" + escapeSql(protectPassword(password)) + "','" + timeInSeconds + "')";
+                string query = "INSERT INTO userInfo (mac_id, platform,loginEmail,password,autoUploadTime) VALUES ('" + escapeSql(macAddress) + "','" + escapeSql(platform) + "','" + escapeSql(loginEmail) + "','" + escapeSql(protectPassword(password)) + "','" + timeInMinutes + "')";
                 result = pbmSqliteHelper.insertDeleteUpdateQuery(query);
                 return result;
             }
