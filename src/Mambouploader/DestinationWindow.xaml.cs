@@ -54,8 +54,7 @@ namespace SmugmugUploader
             }
             catch (Exception ex)
             {
-                if (GlobalConstFile.ShowCatchException)
-                    MessageBox.Show(ex.ToString());
+                MessageBox.Show("The destination could not be saved. " + ex.Message, "Destination", MessageBoxButton.OK, MessageBoxImage.Warning);
             }
         }
     }

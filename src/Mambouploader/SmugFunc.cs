@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
+using System.Linq;
 using System.Net;
 using Newtonsoft.Json.Linq;
 using OAuth;
@@ -121,8 +122,8 @@ namespace SmugmugUploader
         /// </summary>
         public static string CreateAlbum(string title, string id)
         {
-            string parent = GetAllSubCategories().ContainsValue(id) ? "&SubCategoryID=" : "&CategoryID=";
-            return callMethod("smugmug.albums.create&Title=" + Uri.EscapeDataString(title) + parent + Uri.EscapeDataString(id)).ToString();
+            string parent = callMethod("smugmug.subcategories.getAll")["SubCategories"]?.Any(item => item["id"].ToString() == id) == true ? "&SubCategoryID=" : "&CategoryID=";
+            return callMethod("smugmug.albums.create&Title=" + Uri.EscapeDataString(title) + parent + Uri.EscapeDataString(id))["Album"]["id"].ToString();
         }
         #endregion
     }

@@ -758,6 +758,7 @@ namespace SmugmugUploader {
                 }
             }
             catch (Exception ex) {
+                throw; // the upload of this folder stops: its categories would be missing
             }
         }
 
@@ -876,6 +877,7 @@ namespace SmugmugUploader {
                 }
             }
             catch (Exception ex) {
+                throw; // the upload of this folder stops: its albums would be missing
             }
         }
         private void bgw_UploadToSmugmugEachFolder_DoWork(object sender, DoWorkEventArgs e) {
@@ -1212,17 +1214,17 @@ namespace SmugmugUploader {
                     Uri Url = new Uri(requestString);
 
                     HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create(Url);
-                    HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                    StreamReader reader = new StreamReader(response.GetResponseStream());
-                    string jsonUserString = reader.ReadToEnd();
-                    reader.Close();
+                    using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                    using (StreamReader reader = new StreamReader(response.GetResponseStream())) {
+                        string jsonUserString = reader.ReadToEnd();
+                    }
 
 
                     loadSmugmugAlbum();
 
                 }
             } catch (Exception ex) {
-
+                if (GlobalConstFile.ShowCatchException) MessageBox.Show(ex.ToString());
             }
         }
 
@@ -1258,10 +1260,11 @@ namespace SmugmugUploader {
                     Uri Url = new Uri(requestString);
 
                     HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create(Url);
-                    HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                    StreamReader reader = new StreamReader(response.GetResponseStream());
-                    string jsonUserString = reader.ReadToEnd();
-                    reader.Close();
+                    string jsonUserString;
+                    using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                    using (StreamReader reader = new StreamReader(response.GetResponseStream())) {
+                        jsonUserString = reader.ReadToEnd();
+                    }
 
                     JObject jsonfilerespone = JObject.Parse(jsonUserString);
                     if (jsonfilerespone["Albums"] != null) {
@@ -1285,7 +1288,7 @@ namespace SmugmugUploader {
                 }
             }
             catch (Exception ex) {
-
+                if (GlobalConstFile.ShowCatchException) MessageBox.Show(ex.ToString());
             }
         }
 
@@ -1444,7 +1447,7 @@ namespace SmugmugUploader {
                 }
 
             } catch (Exception ex) {
-
+                MessageBox.Show("The destination could not be saved. " + ex.Message, "Destination", MessageBoxButton.OK, MessageBoxImage.Warning);
             }
         }
 
